@@ -54,12 +54,9 @@ namespace Calleno.IPlugins
         /// </summary>
         public void PauseResume()
         {
-            lock (m_Running)
-            {
-                m_bPaused = !m_bPaused;
-                if (m_bPaused) m_Running.Reset();
-                else m_Running.Set();
-            }
+            m_bPaused = !m_bPaused;
+            if (m_bPaused) m_Running.Reset();
+            else m_Running.Set();
         }
     }
 }
