@@ -24,26 +24,31 @@ namespace Calleno.Tests
 
             XmlDocument doc = new XmlDocument();
             doc.Load(file);
+            // Init adds the file's two entries after the two held.
+            MMIConfig.ConfigInfo.Init(file);
             File.Delete(file);
+            Assert.Equal("pw", MMIConfig.ConfigInfo.GetNetWorkPlace(3).szPassword);
             XmlNodeList places = doc.SelectNodes("XMLRegistry/ComputerInfo/NetWorkPlaceList/NetWorkPlace");
             Assert.Equal(2, places.Count);
             Assert.Equal("\\\\a\\share", places[0]["RemoteName"].InnerText);
             Assert.Equal("\\\\c\\share", places[1]["RemoteName"].InnerText);
             Assert.Equal("op", places[1]["UserName"].InnerText);
-            Assert.Equal("pw", places[1]["Password"].InnerText);
+            Assert.NotEqual("pw", places[1]["Password"].InnerText);
         }
 
         [Fact]
         public void NetworkPlaces_InitReadsTheEntries_WhateverTheirCase()
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            File.WriteAllText(file, "<XMLRegistry><ComputerInfo><NETWORKPLACELIST><networkplace><remotename>\\\\a\\share</remotename><UserName>op</UserName></networkplace>" +
+            File.WriteAllText(file, "<XMLRegistry><ComputerInfo><NETWORKPLACELIST><networkplace><remotename>\\\\a\\share</remotename><UserName>op</UserName><Password>pw</Password></networkplace>" +
                 "</NETWORKPLACELIST></ComputerInfo></XMLRegistry>");
             MMIConfig.ConfigInfo.Init(file);
             File.Delete(file);
 
             Assert.Equal("\\\\a\\share", MMIConfig.ConfigInfo.GetNetWorkPlace(0).szRemoteName);
             Assert.Equal("op", MMIConfig.ConfigInfo.GetNetWorkPlace(0).szUserName);
+            // A password stored before protection reads as it stands.
+            Assert.Equal("pw", MMIConfig.ConfigInfo.GetNetWorkPlace(0).szPassword);
             Assert.Equal("", MMIConfig.ConfigInfo.GetNetWorkPlace(1).szRemoteName);
         }
 

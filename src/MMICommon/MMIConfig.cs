@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -55,67 +57,62 @@ namespace Calleno.MMICommon
                 }
                 catch { }
 
-                try
+                #region Root Node
+                XmlElement RootElement = (XmlElement)(doc.SelectSingleNode("XMLRegistry"));
+                if (RootElement == null)
                 {
-                    #region Root Node
-                    XmlElement RootElement = (XmlElement)(doc.SelectSingleNode("XMLRegistry"));
-                    if (RootElement == null)
-                    {
-                        RootElement = doc.CreateElement("XMLRegistry");
-                        doc.AppendChild(RootElement);
-                    }
-                    #endregion
-
-                    #region ComputerInfo Node
-                    XmlElement ComputerInfoElement = (XmlElement)RootElement.SelectSingleNode("ComputerInfo");
-                    if (ComputerInfoElement == null)
-                    {
-                        ComputerInfoElement = doc.CreateElement("ComputerInfo");
-                        RootElement.AppendChild(ComputerInfoElement);
-                    }
-                    #endregion
-
-                    #region NetWorkPlaceList Node
-                    XmlElement PlaceListElement = (XmlElement)ComputerInfoElement.SelectSingleNode("NetWorkPlaceList");
-                    if (PlaceListElement == null)
-                    {
-                        PlaceListElement = doc.CreateElement("NetWorkPlaceList");
-                        ComputerInfoElement.AppendChild(PlaceListElement);
-                    }
-                    // The list node is emptied and fully rewritten, so the file always matches
-                    // m_PlaceList.
-                    PlaceListElement.RemoveAll();
-                    #endregion
-
-                    for (int i = 0; i < m_PlaceList.Count; i++)
-                    {
-                        np = MMIConfig.ConfigInfo.GetNetWorkPlace(i);
-
-                        #region First Node
-                        XmlElement FirstElement = doc.CreateElement("NetWorkPlace");
-                        PlaceListElement.AppendChild(FirstElement);
-
-                        XmlElement remotename = doc.CreateElement("RemoteName");
-                        remotename.InnerText = np.szRemoteName;
-                        FirstElement.AppendChild(remotename);
-
-                        remotename = doc.CreateElement("UserName");
-                        remotename.InnerText = np.szUserName;
-                        FirstElement.AppendChild(remotename);
-
-                        // Passwords are stored as plain element text.
-                        remotename = doc.CreateElement("Password");
-                        remotename.InnerText = np.szPassword;
-                        FirstElement.AppendChild(remotename);
-
-                        #endregion
-                    }
-
-                    // Save failures are ignored; the in-memory list stays changed even if the file
-                    // is not.
-                    doc.Save(m_szFilePath);
+                    RootElement = doc.CreateElement("XMLRegistry");
+                    doc.AppendChild(RootElement);
                 }
-                catch { }
+                #endregion
+
+                #region ComputerInfo Node
+                XmlElement ComputerInfoElement = (XmlElement)RootElement.SelectSingleNode("ComputerInfo");
+                if (ComputerInfoElement == null)
+                {
+                    ComputerInfoElement = doc.CreateElement("ComputerInfo");
+                    RootElement.AppendChild(ComputerInfoElement);
+                }
+                #endregion
+
+                #region NetWorkPlaceList Node
+                XmlElement PlaceListElement = (XmlElement)ComputerInfoElement.SelectSingleNode("NetWorkPlaceList");
+                if (PlaceListElement == null)
+                {
+                    PlaceListElement = doc.CreateElement("NetWorkPlaceList");
+                    ComputerInfoElement.AppendChild(PlaceListElement);
+                }
+                // The list node is emptied and fully rewritten, so the file always matches
+                // m_PlaceList.
+                PlaceListElement.RemoveAll();
+                #endregion
+
+                for (int i = 0; i < m_PlaceList.Count; i++)
+                {
+                    np = MMIConfig.ConfigInfo.GetNetWorkPlace(i);
+
+                    #region First Node
+                    XmlElement FirstElement = doc.CreateElement("NetWorkPlace");
+                    PlaceListElement.AppendChild(FirstElement);
+
+                    XmlElement remotename = doc.CreateElement("RemoteName");
+                    remotename.InnerText = np.szRemoteName;
+                    FirstElement.AppendChild(remotename);
+
+                    remotename = doc.CreateElement("UserName");
+                    remotename.InnerText = np.szUserName;
+                    FirstElement.AppendChild(remotename);
+
+                    // Passwords are stored protected for the current user (DPAPI), as Base64 text.
+                    remotename = doc.CreateElement("Password");
+                    remotename.InnerText = Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(np.szPassword), null, DataProtectionScope.CurrentUser));
+                    FirstElement.AppendChild(remotename);
+
+                    #endregion
+                }
+
+                // A save failure reaches the caller; the in-memory list stays changed.
+                doc.Save(m_szFilePath);
             }
 
             internal static void AddNetWorkPlace(NetPlace newVal)
@@ -218,7 +215,7 @@ namespace Calleno.MMICommon
                                             }
                                             else if (Calleno.MMICommon.Tools.Str.Equ(textReader.Name, "password"))
                                             {
-                                                np.szPassword = textReader.ReadString();
+                                                np.szPassword = Unprotect(textReader.ReadString());
                                             }
                                         }
                                     }
@@ -250,12 +247,27 @@ namespace Calleno.MMICommon
                                 break;
                         }
                     }
+                    textReader.Close();
                 }
                 catch
                 {
                     // Any parse error keeps the entries already added and stops reading.
                     if (textReader != null) textReader.Close();
                 }
+            }
+
+            /// <summary>
+            /// A password that was stored before protection is read as it stands.
+            /// </summary>
+            private static string Unprotect(string szPassword)
+            {
+                try
+                {
+                    return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(szPassword), null, DataProtectionScope.CurrentUser));
+                }
+                catch (FormatException) { }
+                catch (CryptographicException) { }
+                return szPassword;
             }
             #endregion
         }

@@ -468,14 +468,14 @@ namespace Calleno.MMICommon
         /// <param name="FileTime">Pointer to a FILETIME structure containing the file time to convert.</param>
         /// <param name="LocalFileTime">Pointer to a FILETIME structure to receive the converted file time.</param>
         [DllImport("Kernel32.dll", SetLastError = true)]
-        internal static extern long FileTimeToLocalFileTime( ref Calleno.OpenCNC.FILETIME FileTime, ref Calleno.OpenCNC.FILETIME LocalFileTime);
+        internal static extern bool FileTimeToLocalFileTime( ref Calleno.OpenCNC.FILETIME FileTime, ref Calleno.OpenCNC.FILETIME LocalFileTime);
 
         /// <summary>
         /// Output is a broken-down time; convert with FileTimeToLocalFileTime first to get local
         /// rather than UTC fields.
         /// </summary>
         [DllImport("Kernel32.dll", SetLastError = true)]
-        internal static extern long FileTimeToSystemTime( ref Calleno.OpenCNC.FILETIME FileTime, ref SystemTime SystemTime);
+        internal static extern bool FileTimeToSystemTime( ref Calleno.OpenCNC.FILETIME FileTime, ref SystemTime SystemTime);
 
         #endregion
     }
