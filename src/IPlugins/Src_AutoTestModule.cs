@@ -110,12 +110,12 @@ namespace Calleno.IPlugins
         {
             // Special keys are checked before recording so the split and pause keys are never
             // written into a script.
-            if (null != m_Record && (int)e.KeyCode == 93 && e.Alt) // ALT + Apps
+            if (null != m_Record && e.KeyCode == System.Windows.Forms.Keys.Apps && e.Alt) // ALT + Apps
             {
                 m_Record.SplitScript();
                 return true;
             }
-            if (null != m_Autotest && (int)e.KeyCode == 19 && e.Alt) // ALT + Pause
+            if (null != m_Autotest && e.KeyCode == System.Windows.Forms.Keys.Pause && e.Alt) // ALT + Pause
             {
                 m_Autotest.PauseResume();
                 return true;
