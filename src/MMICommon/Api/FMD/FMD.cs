@@ -64,7 +64,7 @@ namespace Calleno.MMICommon.Api.FMD
                 // hr is preset so a call that never fills the output still reports S_NOSUPPORT.
                 fdcrco.hr = FMD_STATUS.S_NOSUPPORT;
 
-                bool bRet = FMD_IOCTL((int)FMD_CODE.ClrReadCounter, (int*)null, 0, (int*)(&fdcrco), Marshal.SizeOf(fdcrco));
+                bool bRet = FMD_IOCTL((int)FMD_CODE.ClrReadCounter, null, 0, (int*)(&fdcrco), Marshal.SizeOf(fdcrco));
                 // A failed IO call is reported as S_NOSUPPORT, not S_FAIL.
                 if (bRet == false) return FMD_STATUS.S_NOSUPPORT;
 
@@ -81,13 +81,13 @@ namespace Calleno.MMICommon.Api.FMD
 
             unsafe
             {
-                FMD_ClrWriteCounterParams_Out fdcrco = new FMD_ClrWriteCounterParams_Out();
-                fdcrco.hr = FMD_STATUS.S_NOSUPPORT;
+                FMD_ClrWriteCounterParams_Out fdcwco = new FMD_ClrWriteCounterParams_Out();
+                fdcwco.hr = FMD_STATUS.S_NOSUPPORT;
 
-                bool bRet = FMD_IOCTL((int)FMD_CODE.ClrWriteCounter, (int*)null, 0, (int*)(&fdcrco), Marshal.SizeOf(fdcrco));
+                bool bRet = FMD_IOCTL((int)FMD_CODE.ClrWriteCounter, null, 0, (int*)(&fdcwco), Marshal.SizeOf(fdcwco));
                 if (bRet == false) return FMD_STATUS.S_NOSUPPORT;
 
-                return fdcrco.hr;
+                return fdcwco.hr;
             }
         }
 
@@ -106,7 +106,7 @@ namespace Calleno.MMICommon.Api.FMD
                 FMD_GetReadCounterParams_Out fgrco = new FMD_GetReadCounterParams_Out();
                 fgrco.hr = FMD_STATUS.S_NOSUPPORT;
 
-                bool bRet = FMD_IOCTL((int)FMD_CODE.GetReadCounter, (int*)null, 0, (int*)(&fgrco), Marshal.SizeOf(fgrco));
+                bool bRet = FMD_IOCTL((int)FMD_CODE.GetReadCounter, null, 0, (int*)(&fgrco), Marshal.SizeOf(fgrco));
                 if (bRet == false) return FMD_STATUS.S_NOSUPPORT;
 
                 nVal = fgrco.nReadCounter;
@@ -126,7 +126,7 @@ namespace Calleno.MMICommon.Api.FMD
                 FMD_GetWriteCounterParams_Out fgwco = new FMD_GetWriteCounterParams_Out();
                 fgwco.hr = FMD_STATUS.S_NOSUPPORT;
 
-                bool bRet = FMD_IOCTL((int)FMD_CODE.GetWriteCounter, (int*)null, 0, (int*)(&fgwco), Marshal.SizeOf(fgwco));
+                bool bRet = FMD_IOCTL((int)FMD_CODE.GetWriteCounter, null, 0, (int*)(&fgwco), Marshal.SizeOf(fgwco));
                 if (bRet == false) return FMD_STATUS.S_NOSUPPORT;
 
                 nVal = fgwco.nWriteCounter;
