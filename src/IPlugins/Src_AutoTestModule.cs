@@ -150,14 +150,14 @@ namespace Calleno.IPlugins
             {
                 // Elapsed time is the DebugVar 1 delta times DebugVar 4 divided by 1e6; e.g. a
                 // delta of 1000 with DebugVar 4 = 1000 gives 1.0, so a counter step of 5 writes 5.
-                double fByDebug4 = (nNewD1 - m_nPreD1) * (m_nDebug4 / 1000.0 / 1000.0);
+                double fElapsedSec = (nNewD1 - m_nPreD1) * (m_nDebug4 / 1000.0 / 1000.0);
                 for (int i = 0; i < m_nPreRR.Length; i++)
                 {
                     // Unchanged counters keep their last written rate rather than being set to
                     // zero.
                     if (nNewRR[i] != m_nPreRR[i])
                     {
-                        Calleno.OpenCNC.Cnc.PLC.RRegister[20020 + i] = (int)((nNewRR[i] - m_nPreRR[i]) / fByDebug4);
+                        Calleno.OpenCNC.Cnc.PLC.RRegister[20020 + i] = (int)((nNewRR[i] - m_nPreRR[i]) / fElapsedSec);
                     }
                 }
             }

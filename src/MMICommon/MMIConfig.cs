@@ -91,22 +91,22 @@ namespace Calleno.MMICommon
                 {
                     np = MMIConfig.ConfigInfo.GetNetWorkPlace(i);
 
-                    #region First Node
-                    XmlElement FirstElement = doc.CreateElement("NetWorkPlace");
-                    PlaceListElement.AppendChild(FirstElement);
+                    #region NetWorkPlace Node
+                    XmlElement PlaceElement = doc.CreateElement("NetWorkPlace");
+                    PlaceListElement.AppendChild(PlaceElement);
 
-                    XmlElement remotename = doc.CreateElement("RemoteName");
-                    remotename.InnerText = np.szRemoteName;
-                    FirstElement.AppendChild(remotename);
+                    XmlElement ValueElement = doc.CreateElement("RemoteName");
+                    ValueElement.InnerText = np.szRemoteName;
+                    PlaceElement.AppendChild(ValueElement);
 
-                    remotename = doc.CreateElement("UserName");
-                    remotename.InnerText = np.szUserName;
-                    FirstElement.AppendChild(remotename);
+                    ValueElement = doc.CreateElement("UserName");
+                    ValueElement.InnerText = np.szUserName;
+                    PlaceElement.AppendChild(ValueElement);
 
                     // Passwords are stored protected for the current user (DPAPI), as Base64 text.
-                    remotename = doc.CreateElement("Password");
-                    remotename.InnerText = Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(np.szPassword), null, DataProtectionScope.CurrentUser));
-                    FirstElement.AppendChild(remotename);
+                    ValueElement = doc.CreateElement("Password");
+                    ValueElement.InnerText = Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(np.szPassword), null, DataProtectionScope.CurrentUser));
+                    PlaceElement.AppendChild(ValueElement);
 
                     #endregion
                 }
